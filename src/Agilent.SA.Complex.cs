@@ -744,7 +744,7 @@ namespace Agilent.SA
             }
             string complexString = System.String.Empty;
             string doubleFormatString = (":" 
-                        + (styleChar + precisionString));
+                        + (((styleChar == 'M') ? 'C' : ((styleChar == 'm') ? 'c' : styleChar)) + precisionString));
             switch (displayChar)
             {
                 case 'C':

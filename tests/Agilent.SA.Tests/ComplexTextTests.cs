@@ -1,7 +1,6 @@
 namespace Agilent.SA.Tests
 {
     using System;
-    using System.Globalization;
     using Xunit;
     
     

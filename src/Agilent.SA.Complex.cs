@@ -73,17 +73,17 @@ namespace Agilent.SA
         
         public static Complex Parse(string s)
         {
-            System.Globalization.NumberStyles styles = ((System.Globalization.NumberStyles)(((((System.Globalization.NumberStyles.Float 
+            System.Globalization.NumberStyles styles = ((System.Globalization.NumberStyles.Float 
                         | System.Globalization.NumberStyles.AllowLeadingWhite) 
-                        | System.Globalization.NumberStyles.AllowTrailingWhite)))));
+                        | System.Globalization.NumberStyles.AllowTrailingWhite);
             return Parse(s, styles, null);
         }
         
         public static Complex Parse(string s, System.IFormatProvider provider)
         {
-            System.Globalization.NumberStyles styles = ((System.Globalization.NumberStyles)(((((System.Globalization.NumberStyles.Float 
+            System.Globalization.NumberStyles styles = ((System.Globalization.NumberStyles.Float 
                         | System.Globalization.NumberStyles.AllowLeadingWhite) 
-                        | System.Globalization.NumberStyles.AllowTrailingWhite)))));
+                        | System.Globalization.NumberStyles.AllowTrailingWhite);
             return Parse(s, styles, provider);
         }
         

@@ -162,10 +162,9 @@ namespace Agilent.SA
                             && ((s[ptr] != '@') 
                             && !System.Char.IsWhiteSpace(s[ptr]))))
                 {
-                    if (((!foundExponent 
+                    if ((!foundExponent 
                                 && ((s[ptr] == nfi.PositiveSign[0]) 
-                                || (s[ptr] == nfi.NegativeSign[0]))) 
-                                != false))
+                                || (s[ptr] == nfi.NegativeSign[0]))))
                     {
                         break;
                     }
@@ -253,9 +252,9 @@ namespace Agilent.SA
                 {
                     
                     while (((ptr < s.Length) 
-                                && (((s[ptr] != 'i') 
+                                && ((s[ptr] != 'i') 
                                 && ((s[ptr] != 'j') 
-                                && !System.Char.IsWhiteSpace(s[ptr]))) != false)))
+                                && !System.Char.IsWhiteSpace(s[ptr])))))
                     {
                         ptr++;
                     }

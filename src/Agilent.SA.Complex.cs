@@ -115,7 +115,7 @@ namespace Agilent.SA
             int ptr = 0;
             bool polar = false;
             bool parens = false;
-            bool real = true;
+            bool positive = true;
             bool degrees = false;
             Complex num = new Complex(0, 0);
             
@@ -200,14 +200,14 @@ namespace Agilent.SA
             {
                 if ((System.String.Compare(s, ptr, nfi.NegativeSign, 0, System.Math.Min(nfi.NegativeSign.Length, (s.Length - ptr))) == 0))
                 {
-                    real = false;
+                    positive = false;
                     ptr += nfi.NegativeSign.Length;
                 }
                 else
                 {
                     if ((System.String.Compare(s, ptr, nfi.PositiveSign, 0, System.Math.Min(nfi.PositiveSign.Length, (s.Length - ptr))) == 0))
                     {
-                        real = true;
+                        positive = true;
                         ptr += nfi.PositiveSign.Length;
                     }
                     else
@@ -305,7 +305,7 @@ namespace Agilent.SA
             }
             matchedString = s.Substring(start, (ptr - start));
             num.Imaginary = System.Double.Parse(matchedString, style, provider);
-            if ((real == false))
+            if ((positive == false))
             {
                 num.Imaginary = -1 * num.Imaginary;
             }

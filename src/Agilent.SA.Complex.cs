@@ -397,13 +397,6 @@ namespace Agilent.SA
                     mag = -1 * mag;
                 }
                 double realVal = (mag * System.Math.Cos(phi));
-                mag = num.real;
-                phi = num.imaginary;
-                if ((mag < 0))
-                {
-                    phi = (phi + System.Math.PI);
-                    mag = -1 * mag;
-                }
                 double imVal = (mag * System.Math.Sin(phi));
                 num = new Complex(realVal, imVal);
             }

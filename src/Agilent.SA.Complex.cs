@@ -734,7 +734,6 @@ namespace Agilent.SA
                     }
                 }
             }
-            string complexString = System.String.Empty;
             string doubleFormatString = (":" 
                         + (((styleChar == 'M') ? 'C' : ((styleChar == 'm') ? 'c' : styleChar)) + precisionString));
             switch (displayChar)
@@ -743,8 +742,7 @@ namespace Agilent.SA
                 case 'c':
                     if ((vFormatting == true))
                     {
-                        string formatString;
-                        formatString = System.String.Format("({{0{0}}}{1} {{1{0}}})", doubleFormatString, listSeparator);
+                        string formatString = System.String.Format("({{0{0}}}{1} {{1{0}}})", doubleFormatString, listSeparator);
                         object[] args = new object[] { this.real, this.imaginary };
                         return System.String.Format(provider, formatString, args);
                     }
@@ -753,8 +751,7 @@ namespace Agilent.SA
                         string signString = ((this.imaginary < 0) 
                                         ? nfi.NegativeSign : nfi.PositiveSign);
                         string charFlagString = (jformat ? "j" : "i");
-                        string formatString;
-                        formatString = System.String.Format("{{0{0}}} {{1}} {{2{0}}}{{3}}", doubleFormatString);
+                        string formatString = System.String.Format("{{0{0}}} {{1}} {{2{0}}}{{3}}", doubleFormatString);
                         object[] args = new object[] { this.real, signString, System.Math.Abs(this.imaginary), charFlagString };
                         return System.String.Format(provider, formatString, args);
                     }
@@ -782,7 +779,7 @@ namespace Agilent.SA
                         return System.String.Format(provider, formatString, args);
                     }
                 default:
-                    return complexString;
+                    return System.String.Empty;
             }
         }
         
